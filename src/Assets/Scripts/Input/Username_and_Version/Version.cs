@@ -1,0 +1,12 @@
+using UnityEngine;
+using TMPro;
+
+public class Version : MonoBehaviour
+{
+    public TextMeshProUGUI text;
+
+    private void Start()
+    {
+        text.text = "v" + Application.version;
+    }
+}

@@ -1,0 +1,20 @@
+using TMPro;
+using UnityEngine;
+
+public class ViewPassword : MonoBehaviour
+{
+    public TMP_InputField passwordField;
+
+    public void Password(bool isTrue)
+    {
+        if (isTrue)
+        {
+            passwordField.contentType = TMP_InputField.ContentType.Standard;
+        }
+        else
+        {
+            passwordField.contentType = TMP_InputField.ContentType.Password;
+        }
+        passwordField.ForceLabelUpdate();
+    }
+}
