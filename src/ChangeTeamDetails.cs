@@ -85,7 +85,7 @@ public class ChangeTeamDetails : MonoBehaviour
         if (teamNumber >= 1 && teamNumber <= 65535) 
         {
             errorText.gameObject.SetActive(false);
-            PlayerPrefs.SetInt("TeamNumber", teamNumber);
+            PlayerPrefs.SetString("TeamNumber", teamNumber.ToString());
             PlayerPrefs.Save();
         }
 

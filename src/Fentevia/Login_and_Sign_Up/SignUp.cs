@@ -128,7 +128,7 @@ public class SignUp : MonoBehaviour
         if (teamNumber >= 1 && teamNumber <= 65535)
         {
             errorText.gameObject.SetActive(false);
-            PlayerPrefs.SetInt("TeamNumber", teamNumber);
+            PlayerPrefs.SetString("TeamNumber", teamNumber.ToString());
             PlayerPrefs.Save();
         }
         else
