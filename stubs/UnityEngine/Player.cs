@@ -28,7 +28,7 @@ namespace UnityEngine
             PlayerPrefs.Load();
         }
 
-        public void Frame()
+        private void Frame()
         {
             Time.frameCount++;
             List<MonoBehaviour> active = Behaviours();
@@ -136,17 +136,17 @@ namespace UnityEngine
         private List<MonoBehaviour> Behaviours()
         {
             List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-            Stack<GameObject> objects = new Stack<GameObject>(Enumerable.Reverse(roots));
-            while (objects.Count > 0)
-            {
-                GameObject gameObject = objects.Pop();
-                if (gameObject.activeSelf)
-                {
-                    behaviours.AddRange(gameObject.components.OfType<MonoBehaviour>());
-                    Enumerable.Reverse(gameObject.children).ToList().ForEach(objects.Push);
-                }
-            }
+            roots.ForEach(root => AddBehaviours(root, behaviours));
             return behaviours;
+        }
+
+        private static void AddBehaviours(GameObject gameObject, List<MonoBehaviour> behaviours)
+        {
+            if (gameObject.activeSelf)
+            {
+                behaviours.AddRange(gameObject.components.OfType<MonoBehaviour>());
+                gameObject.children.ForEach(child => AddBehaviours(child, behaviours));
+            }
         }
 
         private void Broadcast(string message, params object[] arguments)
