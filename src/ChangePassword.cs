@@ -62,6 +62,8 @@ public class ChangePassword : MonoBehaviour
                 
                 else 
                 {
+                    PlayerPrefs.SetString("Password", NewPassword);
+                    PlayerPrefs.Save();
                     currentCanvas.SetActive(false);
                     desiredCanvas.SetActive(true);
                 }
@@ -81,8 +83,6 @@ public class ChangePassword : MonoBehaviour
         if (password.Length >= 6 && password.Length <= 60) 
         {
             errorText.gameObject.SetActive(false);
-            PlayerPrefs.SetString("Password", s);
-            PlayerPrefs.Save();
         }
 
         else 

@@ -16,6 +16,7 @@ public class DeleteAccount : MonoBehaviour
 
         delete.onClick.AddListener(() => 
         {
+            email = PlayerPrefs.GetString("Email");
             StartCoroutine(Delete(email));
         });
     }
@@ -24,6 +25,7 @@ public class DeleteAccount : MonoBehaviour
     {
         WWWForm form = new WWWForm();
         form.AddField("Email", Email);
+        form.AddField("Password", PlayerPrefs.GetString("Password"));
         
         using(var www = UnityWebRequest.Post("https://api.teamaccounts.example/Account/DeleteAccount.php", form))
         {

@@ -133,7 +133,9 @@ public class Jobs
         app.SignUp();
         app.Do("click MainMenu/account", "click Account/changePassword", "type ChangePassword/password short");
         Assert.Contains("ChangePassword/errorText: \"Your entered password must be more than 6 characters.\"", app.Show());
-        app.Do("type ChangePassword/password gearbox9", "click ChangePassword/confirm", "wait 0.2");
+        app.Do("type ChangePassword/password gearbox8", "click ChangePassword/back");
+        Assert.Contains("Account/passwordDisplay: \"hunter22\"", app.Show());
+        app.Do("click Account/changePassword", "type ChangePassword/password gearbox9", "click ChangePassword/confirm", "wait 0.2");
         Assert.Contains("Account/passwordDisplay: \"gearbox9\"", app.Show());
         Assert.Equal("gearbox9", app.server.accounts[0].password);
     }
@@ -158,9 +160,11 @@ public class Jobs
     {
         using App app = new App();
         app.SignUp();
-        app.Do("click MainMenu/account", "click Account/delete", "wait 0.2");
+        app.Do("click MainMenu/account", "click Account/logout", "click Welcome/welcome", "click Welcome/signUp",
+            "type SignUp/email amy@team.org", "type SignUp/password secret11", "type SignUp/teamName Gear Heads",
+            "type SignUp/teamNumber 1234", "click SignUp/signUp", "wait 0.2", "click MainMenu/account", "click Account/delete", "wait 0.2");
         Assert.StartsWith("[Welcome]", app.Show());
-        Assert.Empty(app.server.accounts);
+        Assert.Equal("bob@team.org", Assert.Single(app.server.accounts).email);
     }
 
     [Fact]
@@ -179,7 +183,7 @@ public class Jobs
     public void TheTestAccountIsDeletedAtStart()
     {
         using App app = new App();
-        app.server.accounts.Add(new Account { id = 9, email = "test.user@mail.example" });
+        app.server.accounts.Add(new Account { id = 9, email = "test.user@mail.example", password = "PASSWORD_PLACEHOLDER" });
         app.Start();
         app.Do("wait 0.2");
         Assert.Empty(app.server.accounts);

@@ -108,6 +108,10 @@ public class Server
                 {
                     return "No account";
                 }
+                if (account.password != form["Password"])
+                {
+                    return null;
+                }
                 accounts.Remove(account);
                 Print("account deleted", account);
                 return "Account deleted";
@@ -149,6 +153,7 @@ public class Server
         app.MapGet("/ip", (HttpContext context) => Results.Json(new { origin = context.Connection.RemoteIpAddress.ToString() }));
     }
 
+    // A page that answers null refuses the request (403 Forbidden)
     private void Page(string path, Func<IFormCollection, string> answer, string contentType = "text/plain")
     {
         app.MapPost(path, async (HttpRequest request) =>
@@ -156,7 +161,8 @@ public class Server
             IFormCollection form = request.HasFormContentType ? await request.ReadFormAsync() : FormCollection.Empty;
             lock (this)
             {
-                return Results.Text(answer(form), contentType);
+                string text = answer(form);
+                return text == null ? Results.StatusCode(403) : Results.Text(text, contentType);
             }
         });
     }
