@@ -12,8 +12,6 @@ public class DeleteAccount : MonoBehaviour
 
     void Start()
     {
-        email = PlayerPrefs.GetString("Email");
-
         delete.onClick.AddListener(() => 
         {
             email = PlayerPrefs.GetString("Email");

@@ -46,9 +46,9 @@ public class App : IDisposable
         return scene.Select(gameObject => gameObject.GetComponent<T>()).First(script => script != null);
     }
 
-    public void SignUp(string teamNumber = "4774")
+    public void SignUp(string teamNumber = "4774", string email = "bob@team.org", string password = "hunter22")
     {
-        Do("click Welcome/welcome", "click Welcome/signUp", "type SignUp/email bob@team.org", "type SignUp/password hunter22",
+        Do("click Welcome/welcome", "click Welcome/signUp", "type SignUp/email " + email, "type SignUp/password " + password,
             "type SignUp/teamName Robo Rats", "type SignUp/teamNumber " + teamNumber, "click SignUp/signUp", "wait 0.2");
     }
 

@@ -160,9 +160,9 @@ public class Jobs
     {
         using App app = new App();
         app.SignUp();
-        app.Do("click MainMenu/account", "click Account/logout", "click Welcome/welcome", "click Welcome/signUp",
-            "type SignUp/email amy@team.org", "type SignUp/password secret11", "type SignUp/teamName Gear Heads",
-            "type SignUp/teamNumber 1234", "click SignUp/signUp", "wait 0.2", "click MainMenu/account", "click Account/delete", "wait 0.2");
+        app.Do("click MainMenu/account", "click Account/logout");
+        app.SignUp("1234", "amy@team.org", "secret11");
+        app.Do("click MainMenu/account", "click Account/delete", "wait 0.2");
         Assert.StartsWith("[Welcome]", app.Show());
         Assert.Equal("bob@team.org", Assert.Single(app.server.accounts).email);
     }
