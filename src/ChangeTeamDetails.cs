@@ -20,7 +20,7 @@ public class ChangeTeamDetails : MonoBehaviour
     {
         confirm.onClick.AddListener(() => 
         {
-            StartCoroutine(sendPass(email, teamName, teamNumber));
+            StartCoroutine(sendTeam(email, teamName, teamNumber));
         });
     }
 
@@ -29,7 +29,7 @@ public class ChangeTeamDetails : MonoBehaviour
         email = PlayerPrefs.GetString("Email");
     }
 
-    IEnumerator sendPass(string Email, string TeamName, int TeamNumber) 
+    IEnumerator sendTeam(string Email, string TeamName, int TeamNumber) 
     {
         WWWForm form = new WWWForm();
         form.AddField("Email", Email);
