@@ -5,9 +5,9 @@ public class ViewPassword : MonoBehaviour
 {
     public TMP_InputField passwordField;
 
-    public void Password(bool isTrue)
+    public void Password(bool isVisible)
     {
-        if (isTrue)
+        if (isVisible)
         {
             passwordField.contentType = TMP_InputField.ContentType.Standard;
         }
